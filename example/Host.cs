@@ -12,11 +12,11 @@ using UnityEngine.UI;
 
 public class Host
 {
-	public const float Step = 0.02f;
+	const float Step = 0.02f;
 	// Every collider is a ball half a unit wide: two touch when their centres are less than a unit apart.
 	const float Reach = 1;
 	static readonly Regex Grammar = new Regex(@"^ *(([wasd]|click|right|snooze|mouse -?[\d.]+ -?[\d.]+|wait [\d.]+)( +|$))*$");
-	public string level;
+	string level;
 	HashSet<Component> started = new HashSet<Component>();
 	HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 	GameObject snoozeButton;
