@@ -77,7 +77,7 @@ public class Host
 	void Frame()
 	{
 		Func<Component, bool> live = script => GameObject.level.Contains(script.gameObject) && script.gameObject.activeInHierarchy;
-		List<Component> scripts = GameObject.level.SelectMany(found => found.components).Where(part => part is MonoBehaviour).ToList();
+		List<Component> scripts = GameObject.level.Where(found => found.activeInHierarchy).SelectMany(found => found.components).Where(part => part is MonoBehaviour).ToList();
 		foreach (Component script in scripts)
 			if (live(script) && started.Add(script))
 				script.Call("Start");
