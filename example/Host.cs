@@ -77,6 +77,7 @@ public class Host
 	void Frame()
 	{
 		Func<Component, bool> live = script => GameObject.level.Contains(script.gameObject) && script.gameObject.activeInHierarchy;
+		// Taken as the frame starts: an object shown during it starts in the next, Start before its first Update.
 		List<Component> scripts = GameObject.level.Where(found => found.activeInHierarchy).SelectMany(found => found.components).Where(part => part is MonoBehaviour).ToList();
 		foreach (Component script in scripts)
 			if (live(script) && started.Add(script))
