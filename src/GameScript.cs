@@ -24,7 +24,7 @@ public class GameScript : MonoBehaviour
 		DepressionMeter();
 
 		
-		if(GameObject.FindGameObjectsWithTag("Enemy") != null)
+		if(GameObject.FindGameObjectsWithTag("Enemy").Length > 0)
 			Debug.Log("Found Enemy");
 		else
 			gameStatus = "GameOver";
