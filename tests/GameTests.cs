@@ -175,6 +175,8 @@ public class GameTests
 		string screen = host.Play("mouse 10 -5 wait 0.1");
 		Assert.Equal(new[] { 2f, 1f }, At(screen, "Pointer"));
 		Assert.Contains("cursor hidden, locked", screen);
+		Assert.StartsWith("type w", host.Play("mouse . 1"));
+		Assert.StartsWith("type w", host.Play("wait 1.2.3"));
 		for (int i = 0; i < 8; i++)
 			screen = host.Play("mouse 4 4 wait 0.1");
 		Assert.Equal(new[] { 6.5f, 4.9f }, At(screen, "Pointer"));
