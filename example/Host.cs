@@ -15,7 +15,8 @@ public class Host
 	const float Step = 0.02f;
 	// Every collider is a ball half a unit wide: two touch when their centres are less than a unit apart.
 	const float Reach = 1;
-	static readonly Regex Grammar = new Regex(@"^ *(([wasd]|click|right|snooze|mouse -?(\d+\.?\d*|\.\d+) -?(\d+\.?\d*|\.\d+)|wait (\d+\.?\d*|\.\d+))( +|$))*$");
+	const string Number = @"(\d+\.?\d*|\.\d+)";
+	static readonly Regex Grammar = new Regex($@"^ *(([wasd]|click|right|snooze|mouse -?{Number} -?{Number}|wait {Number})( +|$))*$");
 	string level;
 	HashSet<Component> started = new HashSet<Component>();
 	HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
