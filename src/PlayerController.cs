@@ -87,14 +87,14 @@ public class PlayerController : MonoBehaviour
 			if(Input.GetMouseButtonDown(0))
 			{
 				wordThatWasFired = "Aggressive";
-				GameObject tempObject = (GameObject) Instantiate(aggressiveWord, firingPoint.transform.position, firingPoint.transform.rotation);
+				Instantiate(aggressiveWord, firingPoint.transform.position, firingPoint.transform.rotation);
 				weaponTimer = 0;
 				audio.PlayOneShot(aggressiveAttack[(int)(Random.value * 3)]);
 			}
 			if(Input.GetMouseButtonDown(1))
 			{
 				wordThatWasFired = "Dismissive";
-				GameObject tempObject = (GameObject) Instantiate(dismissiveWord, firingPoint.transform.position, firingPoint.transform.rotation);
+				Instantiate(dismissiveWord, firingPoint.transform.position, firingPoint.transform.rotation);
 				weaponTimer = 0;
 				audio.PlayOneShot(dismissiveAttack[(int)(Random.value * 3)]);
 			}
