@@ -102,7 +102,7 @@ public class EnemyAnimator : MonoBehaviour
 			GetComponent<SpriteRenderer> ().sprite = strikeAttackFrame [flip];
 			flip = 1 - flip;
 			timer = 0;
-			GameScript.depression += (4);
+			GameScript.depression += 4;
 		}
 		else if(timer > speed && huggerOrStriker == "Hugger")
 		{
@@ -110,7 +110,7 @@ public class EnemyAnimator : MonoBehaviour
 			GetComponent<SpriteRenderer> ().sprite = hugAttackFrame [flip];
 			flip = 1 - flip;
 			timer = 0;
-			GameScript.depression += (2);
+			GameScript.depression += 2;
 		}
 	}
 	

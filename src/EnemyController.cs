@@ -67,7 +67,7 @@ public class EnemyController : MonoBehaviour
 		{
 			moveSpeed += 1;
 			huggerOrStriker = "Striker";
-			GameScript.depression += (30);
+			GameScript.depression += 30;
 		}
 	}
 
@@ -77,7 +77,7 @@ public class EnemyController : MonoBehaviour
 		{
 			moveSpeed += 1;
 			audio.PlayOneShot(angerSfx, 0.7F);
-			GameScript.depression += (20);
+			GameScript.depression += 20;
 		}
 		else if(huggerOrStriker == "Hugger")
 		{
