@@ -134,10 +134,8 @@ public class EnemyAnimator : MonoBehaviour
 
 	public void Die()
 	{
-		float tempAlpha = GetComponent<SpriteRenderer>().color.a;
 		Color tempColor = GetComponent<SpriteRenderer>().color;
-		tempAlpha -= Time.deltaTime;
-		tempColor.a = tempAlpha;
+		tempColor.a -= Time.deltaTime;
 		GetComponent<SpriteRenderer>().color = tempColor;
 		if(GetComponent<SpriteRenderer>().color.a <= 0)
 			Destroy(gameObject);

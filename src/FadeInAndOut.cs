@@ -10,10 +10,8 @@ public class FadeInAndOut : MonoBehaviour
 	
 	// Update is called once per frame
 	public void Update () {
-		float tempAlpha = GetComponent<UnityEngine.UI.Image>().color.a;
 		Color tempColor = GetComponent<UnityEngine.UI.Image>().color;
-		tempAlpha += Time.deltaTime;
-		tempColor.a = tempAlpha;
+		tempColor.a += Time.deltaTime;
 		GetComponent<UnityEngine.UI.Image>().color = tempColor;
 	}
 }
